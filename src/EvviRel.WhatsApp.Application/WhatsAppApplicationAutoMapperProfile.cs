@@ -1,0 +1,10 @@
+using AutoMapper;
+
+namespace EvviRel.WhatsApp;
+
+public class WhatsAppApplicationAutoMapperProfile : Profile
+{
+    public WhatsAppApplicationAutoMapperProfile()
+    {
+    }
+}
