@@ -1,0 +1,7 @@
+using Volo.Abp.Modularity;
+
+namespace EvviRel.WhatsApp;
+
+public class WhatsAppDomainModule : AbpModule;
+
+public class WhatsAppApplicationContractsModule : AbpModule;
