@@ -1,4 +1,5 @@
 using EvviRel.WhatsApp;
+using Microsoft.AspNetCore.Mvc;
 using Volo.Abp;
 using Volo.Abp.Modularity;
 
@@ -23,7 +24,7 @@ messages.MapGet("", (IMessageAppService service, HttpRequest request) => service
 messages.MapGet("{id}", (IMessageAppService service, Guid id) => service.GetAsync(id));
 messages.MapPost("", (IMessageAppService service, CreateMessageDto input) => service.CreateAsync(input));
 messages.MapPost("with-credentials",
-    (IMessageAppService service, string phoneNumber, string content, string apiKey, string apiSecret) =>
+    (IMessageAppService service, string phoneNumber, string content, [FromHeader] string apiKey, [FromHeader] string apiSecret) =>
         service.CreateAsync(phoneNumber, content, apiKey, apiSecret));
 
 await app.Services.InitializeApplicationAsync();
