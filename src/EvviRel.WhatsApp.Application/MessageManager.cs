@@ -23,13 +23,13 @@ public class MessageManager(IRepository<Message, Guid> messageRepository) : ITra
     public async Task<List<Message>> GetPendingMessagesAsync() =>
         (await messageRepository.GetQueryableAsync()).Where(m => m.MessageStatus == MessageStatusEnum.Pending).ToList();
 
-    public Task MarkAsInprogressAsync(Message message)
+    public Task MarkAsInProgressAsync(Message message)
     {
         message.MessageStatus = MessageStatusEnum.InProgress;
         return messageRepository.UpdateAsync(message);
     }
 
-    public async Task MarkAsSendAsync(Guid messageId, MessageStatusEnum messageStatus, object vendorReply)
+    public async Task MarkAsSentAsync(Guid messageId, MessageStatusEnum messageStatus, object vendorReply)
     {
         var message = await messageRepository.GetAsync(messageId);
         message.MessageStatus = messageStatus;

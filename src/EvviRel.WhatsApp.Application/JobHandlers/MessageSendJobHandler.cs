@@ -78,6 +78,6 @@ public class MessageSendJobHandler : AsyncBackgroundJob<MessageSendingArgs>, ITr
 
     private Task SetAsSent(Guid messageId, MessageStatusEnum messageStatus, object vendorReply = null)
     {
-        return _messageManager.MarkAsSendAsync(messageId, messageStatus, vendorReply);
+        return _messageManager.MarkAsSentAsync(messageId, messageStatus, vendorReply);
     }
 }

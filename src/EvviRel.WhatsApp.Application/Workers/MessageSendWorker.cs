@@ -46,7 +46,7 @@ public class MessageSendWorker : AsyncPeriodicBackgroundWorkerBase, ITransientDe
                 priority: BackgroundJobPriority.Normal,
                 delay: TimeSpan.FromSeconds(1));
 
-            await manager.MarkAsInprogressAsync(message);
+            await manager.MarkAsInProgressAsync(message);
             await uow.SaveChangesAsync();
         }
 
