@@ -19,7 +19,7 @@ public record PhoneNumber(string Value)
 {
     public bool IsLocal => !Value.StartsWith('+') && !Value.StartsWith("00");
 
-    public static explicit operator string(PhoneNumber phoneNumber) => phoneNumber.Value;
+    public static implicit operator string(PhoneNumber phoneNumber) => phoneNumber.Value;
 
     public override string ToString() => Value;
 }

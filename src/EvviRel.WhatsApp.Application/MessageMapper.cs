@@ -26,7 +26,7 @@ public static class MessageMapper
         {
             Id = input.Id,
             ProcessedAt = input.ProcessedAt,
-            PhoneNumber = input.PhoneNumber.IsLocal ? (string)input.PhoneNumber : (string)input.PhoneNumber + " (International)",
+            PhoneNumber = input.PhoneNumber.IsLocal ? input.PhoneNumber : input.PhoneNumber + " (International)",
             MessageContent = input.MessageContent,
             MessageStatus = input.MessageStatus
         };
