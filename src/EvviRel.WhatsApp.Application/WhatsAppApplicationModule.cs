@@ -40,7 +40,7 @@ public class WhatsAppApplicationModule : AbpModule
                     token = await scope.ServiceProvider.GetRequiredService<ISettingProvider>().GetOrNullAsync("WhatsApp.WaApiKey") ?? string.Empty;
                 });
 
-                client.BaseAddress = new System.Uri(url);
+                client.BaseAddress = new Uri(url);
                 client.DefaultRequestHeaders.Add("apikey", token);
                 client.Timeout = TimeSpan.FromMinutes(3);
             });

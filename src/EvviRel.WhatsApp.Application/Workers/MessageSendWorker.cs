@@ -1,4 +1,3 @@
-using EvviRel.WhatsApp;
 using Microsoft.Extensions.DependencyInjection;
 using Volo.Abp.BackgroundJobs;
 using Volo.Abp.BackgroundWorkers;
