@@ -6,7 +6,7 @@ namespace EvviRel.WhatsApp;
 public interface IMessageAppService
 {
     Task<PagedResultDto<MessageDto>> GetListAsync(GetMessagesListDto input);
-    Task<MessageDto> GetAsync(Guid input);
+    Task<MessageDto> GetAsync(Guid id);
     Task<MessageDto> CreateAsync(CreateMessageDto input);
     Task<MessageDto> CreateAsync(string phoneNumber, string content, string apiKey, string apiSecret);
 }

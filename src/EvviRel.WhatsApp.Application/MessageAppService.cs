@@ -33,9 +33,9 @@ public class MessageAppService : ApplicationService, IMessageAppService
         };
     }
 
-    public async Task<MessageDto> GetAsync(Guid input)
+    public async Task<MessageDto> GetAsync(Guid id)
     {
-        return (await MessageRepository.GetAsync(input)).ToDto();
+        return (await MessageRepository.GetAsync(id)).ToDto();
     }
 
     public async Task<MessageDto> CreateAsync(CreateMessageDto input)
