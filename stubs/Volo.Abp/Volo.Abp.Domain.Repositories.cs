@@ -22,7 +22,7 @@ public class MemoryRepository<TEntity, TKey> : IRepository<TEntity, TKey> where 
 
     public Task<TEntity> GetAsync(TKey id) => _entities.TryGetValue(id, out var entity)
         ? Task.FromResult(entity)
-        : throw new KeyNotFoundException($"No {typeof(TEntity).Name} {id}");
+        : throw new KeyNotFoundException();
 
     public Task<IQueryable<TEntity>> GetQueryableAsync() => Task.FromResult(_entities.Values.AsQueryable());
 
