@@ -15,13 +15,15 @@ public class Message(Guid id, PhoneNumber phoneNumber, string messageContent) : 
     public object VendorReply { get; set; }
 }
 
-public record PhoneNumber(string Value)
+public record PhoneNumber(string Value) : IComparable
 {
     public bool IsLocal => !Value.StartsWith('+') && !Value.StartsWith("00");
 
     public static implicit operator string(PhoneNumber phoneNumber) => phoneNumber.Value;
 
     public override string ToString() => Value;
+
+    public int CompareTo(object obj) => Value.CompareTo($"{obj}");
 }
 
 public enum MessageStatusEnum
